@@ -29,20 +29,26 @@ public abstract class Play : IDisposable
         Assert.DoesNotContain(reports, r => r.StartsWith("[exception]"));
     }
 
-    // Launches on these saved PlayerPrefs ("key=value" lines) and runs the splash into Main.
+    // Launches on these saved PlayerPrefs ("key=value" lines) into Main, keeping what is reported
+    // from Main on.
     protected void Launch(string saved = "")
     {
         File.WriteAllText(prefs, saved);
-        Program.Start();
-        Do("wait 2.1");
+        Start();
     }
 
     // Quits, keeping the PlayerPrefs, and launches again into Main.
     protected void Relaunch()
     {
         PlayerPrefs.Save();
+        Start();
+    }
+
+    void Start()
+    {
         Program.Start();
         Do("wait 2.1");
+        reports.Clear();
     }
 
     protected void Do(params string[] commands)
