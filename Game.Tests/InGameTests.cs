@@ -123,12 +123,7 @@ public class InGameTests : Play
         EnterStage(0);
         Do("send InGameUI OnVictory", "send InGameUI OnSetting");
         Assert.True(Shown(Settings));
-        Do("send InGameUI OnClickSetCredit");
-        Assert.True(Shown(Settings + "/Background_set"));
-        Assert.False(Shown(Settings + "/Background_sou"));
-        Do("send InGameUI OnClickSetSound");
-        Assert.True(Shown(Settings + "/Background_sou"));
-        Assert.False(Shown(Settings + "/Background_set"));
+        SwapsTabs("InGameUI", Settings);
         Do("send InGameUI DownMenuClose");
         Assert.False(At(Settings + "/Pnl_Settings").activeSelf || At(Settings + "/Pnl02").activeSelf || At(Settings + "/Pnl03").activeSelf);
 
@@ -187,11 +182,10 @@ public class InGameTests : Play
         Do("wait 2.1");
         Assert.Contains("[scene] Main", reports);
 
-        EnterStage(0);
+        EnterStage(9);
         reports.Clear();
-        Do("send InGameUI OnBossEnd");
-        Assert.True(Shown("InGameUI/Pnl_Ending/Img_Ending"));
-        Do("send InGameUI OnClickEnding");
-        Assert.Equal(new[] { "[scene] Main" }, reports);
+        Do("send InGameUI OnVictory", "send InGameUI OnClickEnding", "wait 0.5");
+        Assert.Contains("[scene] Main", reports);
+        Assert.Equal(GameEngine.State.INTRO, GameEngine.instance.state);
     }
 }

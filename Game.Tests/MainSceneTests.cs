@@ -133,12 +133,7 @@ public class MainSceneTests : Play
         Launch();
         Do("send GameEngine OnClickPlayBtn", "send GameEngine SettingsPopup");
         Assert.True(Shown(Settings));
-        Do("send GameEngine OnClickSetCredit");
-        Assert.True(Shown(Settings + "/Background_set"));
-        Assert.False(Shown(Settings + "/Background_sou"));
-        Do("send GameEngine OnClickSetSound");
-        Assert.True(Shown(Settings + "/Background_sou"));
-        Assert.False(Shown(Settings + "/Background_set"));
+        SwapsTabs("GameEngine", Settings);
         Do("send GameEngine DownMenuClose");
         Assert.False(Shown(Settings));
         Do("send GameEngine OnClickSettingBtn");

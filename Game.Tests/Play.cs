@@ -63,7 +63,16 @@ public abstract class Play : IDisposable
         Do("send GameEngine OnCLickStage" + (stageNum + 1).ToString("00"), "send GameEngine IntoGame", "wait 0.1");
     }
 
-    protected bool Reported(string line) { return reports.Contains(line); }
+    // The settings pop-up's two tabs, through the object's own buttons.
+    protected void SwapsTabs(string target, string settings)
+    {
+        Do("send " + target + " OnClickSetCredit");
+        Assert.True(Shown(settings + "/Background_set"));
+        Assert.False(Shown(settings + "/Background_sou"));
+        Do("send " + target + " OnClickSetSound");
+        Assert.True(Shown(settings + "/Background_sou"));
+        Assert.False(Shown(settings + "/Background_set"));
+    }
 
     // An object by path from an active root, through inactive children too: "InGameUI/Result".
     protected static GameObject At(string path)

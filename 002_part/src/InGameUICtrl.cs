@@ -316,6 +316,8 @@ public class InGameUICtrl : MonoBehaviour {
 	}
 
 	public void OnClickEnding() {
+		// The ending shows while the victory pause holds; Main would stay frozen at timeScale 0.
+		Time.timeScale = 1f;
         SceneManager.LoadScene("Main");
     }
 
