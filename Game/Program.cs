@@ -43,7 +43,10 @@ public static class Program
                     Input.PressKey(Enum.Parse<KeyCode>(words[1]));
                     break;
                 case "send":
-                    GameObject.Find(words[1]).SendMessage(words[2]);
+                    GameObject target = GameObject.Find(words[1]);
+                    if (target.GetComponents<MonoBehaviour>().All(b => b.GetType().GetMethod(words[2]) == null))
+                        throw new ArgumentException();
+                    target.SendMessage(words[2]);
                     break;
                 case "hit":
                     GameObject.Find(words[1]).SendMessage("OnTriggerEnter2D", GameObject.FindGameObjectWithTag(words[2]).GetComponent<Collider2D>());
@@ -69,7 +72,7 @@ public static class Program
         }
         catch (Exception e) when (e is NullReferenceException || e is IndexOutOfRangeException || e is ArgumentException)
         {
-            Console.WriteLine("? " + line + ": no such active object, tag or value");
+            Console.WriteLine("? " + line + ": no such active object, public method, tag or value");
         }
     }
 
