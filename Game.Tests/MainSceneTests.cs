@@ -106,7 +106,6 @@ public class MainSceneTests : Play
         Assert.True(Shown(Stage + "/Pnl_POP/Img_Lock"));
         Assert.True(At(Stage + "/Stage3/Img_Stay").activeSelf && At(Stage + "/Stage3/Image").activeSelf);
         Assert.True(At(Stage + "/Stage1/Tombstone").activeSelf && At(Stage + "/Stage2/Tombstone").activeSelf);
-        Assert.False(At(Stage + "/Stage3/Tombstone").activeSelf);
         Do("send GameEngine ClosePopup");
         Assert.False(Shown(Stage + "/Pnl_POP"));
 

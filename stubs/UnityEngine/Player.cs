@@ -90,7 +90,7 @@ namespace UnityEngine
             building = true;
             builders[scene]();
             building = false;
-            foreach (MonoBehaviour b in Behaviours()) Wake(b);
+            foreach (MonoBehaviour b in Behaviours().Where(b => !b.awoken)) Wake(b);
             DestroyQueued();
         }
 
