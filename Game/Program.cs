@@ -80,7 +80,9 @@ public static class Program
     {
         if (!g.activeSelf)
             return;
-        Console.WriteLine(indent + g.name + string.Concat(g.GetComponents<Component>().Select(Describe)));
+        Vector3 at = g.transform.position;
+        string position = at.Equals(new Vector3()) ? "" : string.Format(CultureInfo.InvariantCulture, " at ({0:0.00}, {1:0.00})", at.x, at.y);
+        Console.WriteLine(indent + g.name + position + string.Concat(g.GetComponents<Component>().Select(Describe)));
         foreach (Transform child in g.transform)
             Show(child.gameObject, indent + "  ");
     }
