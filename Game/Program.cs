@@ -70,7 +70,7 @@ public static class Program
             }
             Player.Frame();
         }
-        catch (Exception e) when (e is NullReferenceException || e is IndexOutOfRangeException || e is ArgumentException)
+        catch (Exception e) when (e is NullReferenceException || e is IndexOutOfRangeException || e is ArgumentException || e is FormatException)
         {
             Console.WriteLine("? " + line + ": no such active object, public method, tag or value");
         }
