@@ -95,6 +95,7 @@ public class AcrossScenesTests : Play
         Assert.Equal((1f, 2f), (at.x, at.y));
 
         Do("send InGameUI PlayAgain", "wait 0.1");
+        Assert.True(item == null);
         stage = GameObject.Find("StageMgr").GetComponent<StageMgr>();
         item = GameObject.Find("Item");
         Do("hit Item Player");

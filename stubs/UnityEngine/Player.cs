@@ -85,7 +85,7 @@ namespace UnityEngine
             if (pendingScene == null) return;
             string scene = pendingScene;
             pendingScene = null;
-            foreach (GameObject g in Roots().Where(g => !g.kept).ToList()) Kill(g);
+            foreach (GameObject g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) Kill(g);
             Report("[scene] " + scene);
             building = true;
             builders[scene]();
