@@ -48,6 +48,16 @@ public class AcrossScenesTests : Play
 
         Relaunch();
         Assert.Equal(360 + 160 + 160, Achievements.TotalScore);
+
+        // Stages cleared between two checks unlock every achievement that they pass.
+        Launch();
+        Do("send GameEngine OnSignInBtn");
+        EnterStage(0);
+        ClearAndGoOn();
+        ClearAndGoOn();
+        Do("send InGameUI OnVictory", "send InGameUI NextStagePOP", "wait 5");
+        Assert.Contains("[social] progress ACHIEVEMENT_1_STAGE_ID 100", reports);
+        Assert.Contains("[social] progress ACHIEVEMENT_2_STAGES_ID 100", reports);
     }
 
     [Fact]

@@ -43,6 +43,8 @@ public class MainSceneTests : Play
         Launch("firstRun=2");
         Assert.False(Shown("GameEngine/Canvas/Pnl_Intro"));
         Assert.Equal(GameEngine.State.TITLE, Engine.state);
+        Assert.True(Shown("GameEngine/Canvas/Pnl_Title"));
+        Assert.True(Engine.bgmSource.isPlaying);
     }
 
     [Fact]
@@ -65,6 +67,13 @@ public class MainSceneTests : Play
         Assert.True(Engine.eyeMask.gameObject.activeSelf);
         Do("wait 0.4");
         Assert.False(Engine.eyeMask.gameObject.activeSelf);
+
+        Launch();
+        Do("wait 1", "send GameEngine OnClickSkipBtn");
+        Assert.False(Shown("GameEngine/Canvas/Pnl_Intro"));
+        Assert.True(Engine.bgmSource.isPlaying);
+        Do("wait 1.1");
+        Assert.True(At("GameEngine/Canvas/Pnl_Title").GetComponent<Animator>().GetBool("titleAnim"));
     }
 
     [Fact]

@@ -41,14 +41,15 @@ public class AchievementMgr : Singleton<AchievementMgr>
     {
         if(isChallenging && Singleton<GPGSMgr>.GetInstance.bLogin)
         {
-            // Only acts when the run has passed the last unlocked achievement. For example, with
-            // achievementNum 2 and lastClearedStage 4, case 4 unlocks achievement 3.
-            if(achievementNum + 1 < lastClearedStage)
+            // Only acts when the run has passed the last unlocked achievement, and then unlocks each
+            // one in turn up to the run. For example, with achievementNum 1 and lastClearedStage 4,
+            // cases 3 and 4 unlock achievements 2 and 3.
+            for(int stage = achievementNum + 2; stage <= lastClearedStage; stage++)
             {
                 // Clearing stage N+1 unlocks achievement N at 100 and reports every higher
                 // achievement at 0. Stages above 10 match no case and leave achievementNum
                 // unchanged.
-                switch(lastClearedStage)
+                switch(stage)
                 {
                     case 2:
                         Social.ReportProgress("ACHIEVEMENT_1_STAGE_ID", 100.0, (bool success) => { });

@@ -144,7 +144,7 @@ public class GameEngine : MonoBehaviour {
 
         // 첫번째 Intro 컷 후 띄울 것들
         title = transform.FindChild("Canvas").FindChild("Pnl_Title").GetComponent<Transform>();
-        title.gameObject.SetActive(false);
+        title.gameObject.SetActive(state == State.TITLE);
 
         // 완주하고 돌아오면 띄울 스테이지 페이지
         stage = transform.FindChild("Canvas").FindChild("Pnl_Stage").GetComponent<Transform>();
@@ -166,7 +166,8 @@ public class GameEngine : MonoBehaviour {
         source = title.transform.FindChild("Img_Play").GetComponent<AudioSource>();
         cameraAudio = transform.FindChild("Main Camera").transform.GetComponent<AudioSource>();
 
-        timeSaved = float.MaxValue;
+        // A launch that Awake sent straight to TITLE reveals the title at once.
+        timeSaved = state == State.TITLE ? Time.time : float.MaxValue;
         timeSaved2 = float.MaxValue;
         timeSaved3 = float.MaxValue;
 		isFirst = true; // 타이틀에서 게임이 시작할 때마다 초기화 한다
@@ -274,7 +275,8 @@ public class GameEngine : MonoBehaviour {
 
             case State.TITLE:
                 // timeSaved is set by TitleStep to 1.5s after the intro fade, so the title reveal
-                // waits for that fade; isFirst keeps this block to a single pass.
+                // waits for that fade, or to now when the intro is skipped; isFirst keeps this
+                // block to a single pass.
                 if (isFirst && Time.time >= timeSaved)
                 {
                     bgmSource.Play();            
@@ -433,10 +435,10 @@ public class GameEngine : MonoBehaviour {
 
     public void OnClickSkipBtn()
     {
-        // Jumping straight to TITLE leaves timeSaved at its reset value, so the eye mask fade
-        // waits for a TitleStep call.
+        // Jumping straight to TITLE skips TitleStep, so the title reveal is due at once.
         intro.gameObject.SetActive(false);
         state = State.TITLE;
+        timeSaved = Time.time;
     }
 
     public void DownMenuClose()  // Down 메뉴바에서 나갈 때

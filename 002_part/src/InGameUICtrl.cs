@@ -545,7 +545,7 @@ public class InGameUICtrl : MonoBehaviour {
 
 		if (PlayerPrefs.GetInt("PSCN") <= StageMgr.stageNum) 
 		{
-			PlayerPrefs.SetInt("PSCN", PlayerPrefs.GetInt("PSCN"));
+			PlayerPrefs.SetInt("PSCN", StageMgr.stageNum);
 		}
     }
 
