@@ -39,7 +39,7 @@ public class AchievementMgr : Singleton<AchievementMgr>
     /// </summary>
     private System.Collections.IEnumerator CheckAchievement()
     {
-        if(isChallenging && Singleton<GPGSMgr>.GetInstance.bLogin)
+        if(isChallenging && GPGSMgr.GetInstance.bLogin)
         {
             // Only acts when the run has passed the last unlocked achievement, and then unlocks each
             // one in turn up to the run. For example, with achievementNum 1 and lastClearedStage 4,

@@ -462,7 +462,7 @@ public class GameEngine : MonoBehaviour {
 
     void ReTitle()
     {
-        state = GameEngine.State.TITLE;
+        state = State.TITLE;
     }
 
     #region Pop-up methods
@@ -595,14 +595,14 @@ public class GameEngine : MonoBehaviour {
     }
     public void OnClickStoreLife()
     {
-        storeState = global::GameEngine.StoreState.HEART;
+        storeState = StoreState.HEART;
         store.FindChild("Img_Life").gameObject.SetActive(true);
         store.FindChild("Img_Weapon").gameObject.SetActive(false);
 
     }
     public void OnClickStoreWeapon()
     {
-        storeState = global::GameEngine.StoreState.RACKET;
+        storeState = StoreState.RACKET;
         store.FindChild("Img_Life").gameObject.SetActive(false);
         store.FindChild("Img_Weapon").gameObject.SetActive(true);
     }

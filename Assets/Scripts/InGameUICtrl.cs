@@ -87,9 +87,9 @@ public class InGameUICtrl : MonoBehaviour {
         Time.timeScale = 0f;
 		resultImage.enabled = true;
 		pnlDefeated.SetActive(false);
-		Singleton<AchievementMgr>.GetInstance.TotalScore = 100 + (20 * StageMgr.stageNum);
+		AchievementMgr.GetInstance.TotalScore = 100 + (20 * StageMgr.stageNum);
 
-		if (Singleton<GPGSMgr>.GetInstance.bLogin)
+		if (GPGSMgr.GetInstance.bLogin)
 		{
 			Debug.Log("logged in!");
 			// The switch only maps stages 0 to 9 to achievements; any other stageNum still posts
@@ -162,16 +162,16 @@ public class InGameUICtrl : MonoBehaviour {
 			}
 			
 			// Post Stage Score
-			Social.ReportScore(Singleton<AchievementMgr>.GetInstance.TotalScore, "LEADERBOARD_ID", (bool success) =>
+			Social.ReportScore(AchievementMgr.GetInstance.TotalScore, "LEADERBOARD_ID", (bool success) =>
 			{
                 	// handle success or failure
 			});
 		}
 		// Stored one-based, so clearing stage 0 records 1.
-		Singleton<AchievementMgr>.GetInstance.LastClearedStage = StageMgr.stageNum + 1;
+		AchievementMgr.GetInstance.LastClearedStage = StageMgr.stageNum + 1;
 		if (StageMgr.stageNum == 0)
 		{
-			Singleton<AchievementMgr>.GetInstance.IsChallenging = true;
+			AchievementMgr.GetInstance.IsChallenging = true;
 		}
         // Stage 9 is the final stage and shows the ending popup instead of the victory panel, so
         // NextStagePOP is never reached from there.
@@ -418,39 +418,39 @@ public class InGameUICtrl : MonoBehaviour {
 		switch (StageMgr.stageNum) {
             case 0:
 				StageMgr.stageNum = 1;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage02");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage02");
 				break;
 			case 1:
 				StageMgr.stageNum = 2;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage03");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage03");
 				break;
             case 2:
 				StageMgr.stageNum = 3;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage04");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage04");
                 break;
             case 3:
 				StageMgr.stageNum = 4;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage05");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage05");
                 break;
             case 4:
 				StageMgr.stageNum = 5;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage06");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage06");
                 break;  
             case 5:
 				StageMgr.stageNum = 6;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage07");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage07");
                 break;
             case 6:
 				StageMgr.stageNum = 7;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage08");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage08");
                 break;
             case 7:
 				StageMgr.stageNum = 8;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage09");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage09");
                 break;
             case 8:
 				StageMgr.stageNum = 9;
-                stagePopup.FindChild("Img_Background").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("stage10");
+                stagePopup.FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage10");
                 break;
 		}
 	}
