@@ -106,14 +106,14 @@ public class GameEngine : MonoBehaviour {
         initialRun = PlayerPrefs.GetInt("firstRun");
         if(initialRun>1)
         {
-            intro = transform.FindChild("Canvas").FindChild("Pnl_Intro").GetComponent<Transform>();
+            intro = transform.FindChild("Canvas").FindChild("Pnl_Intro");
             intro.gameObject.SetActive(false);
             intro.GetComponent<Animator>().SetBool("Intro", false);
             state = State.TITLE;
         }
         else
         {
-            intro = transform.FindChild("Canvas").FindChild("Pnl_Intro").GetComponent<Transform>();
+            intro = transform.FindChild("Canvas").FindChild("Pnl_Intro");
             intro.gameObject.SetActive(true);
             intro.GetComponent<Animator>().SetBool("Intro", true);
             // From here the state is NONE, so Update also queues CompanyStep each frame; whichever
@@ -138,33 +138,33 @@ public class GameEngine : MonoBehaviour {
 
 
         // 최초 실행후 Company Intro 컷 후 띄울 것들
-        companyCI = transform.FindChild("Canvas").FindChild("Pnl_CI").GetComponent<Transform>();
+        companyCI = transform.FindChild("Canvas").FindChild("Pnl_CI");
         companyCI.gameObject.SetActive(false);
         comAnim = companyCI.GetComponent<Animator>();
 
         // 첫번째 Intro 컷 후 띄울 것들
-        title = transform.FindChild("Canvas").FindChild("Pnl_Title").GetComponent<Transform>();
+        title = transform.FindChild("Canvas").FindChild("Pnl_Title");
         title.gameObject.SetActive(state == State.TITLE);
 
         // 완주하고 돌아오면 띄울 스테이지 페이지
-        stage = transform.FindChild("Canvas").FindChild("Pnl_Stage").GetComponent<Transform>();
+        stage = transform.FindChild("Canvas").FindChild("Pnl_Stage");
         stage.gameObject.SetActive(false);
 
         // 게임에서 패배한 이후 터치시 나타나는 페이지
-        defence = transform.FindChild("Canvas").FindChild("Pnl_Defence").GetComponent<Transform>();
+        defence = transform.FindChild("Canvas").FindChild("Pnl_Defence");
         defence.gameObject.SetActive(false);
 
         // 스테이지 페이지 톱니바퀴에서 팝업되는 세팅 페이지
-        setting = stage.transform.FindChild("Pnl_Settings").GetComponent<Transform>();
+        setting = stage.FindChild("Pnl_Settings");
         setting.gameObject.SetActive(false);
 
         // 상점 팝업
-        store = stage.transform.FindChild("Pnl_STOREPOP").GetComponent<Transform>();
+        store = stage.FindChild("Pnl_STOREPOP");
 
         // Replaces any inspector-assigned source with the Play button's own source, which the
         // click sound and effect volume then use.
-        source = title.transform.FindChild("Img_Play").GetComponent<AudioSource>();
-        cameraAudio = transform.FindChild("Main Camera").transform.GetComponent<AudioSource>();
+        source = title.FindChild("Img_Play").GetComponent<AudioSource>();
+        cameraAudio = transform.FindChild("Main Camera").GetComponent<AudioSource>();
 
         // A launch that Awake sent straight to TITLE reveals the title at once.
         timeSaved = state == State.TITLE ? Time.time : float.MaxValue;
@@ -330,15 +330,15 @@ public class GameEngine : MonoBehaviour {
         // 스크롤뷰에서 터치한 스테이지가 현재 플레이어의 클리어넘버 보다 같거나 같을 때만 터치가 가능하게 하기 위해
         if(playerStageClearNum >= touchStage)
         {
-            stage.transform.FindChild("Pnl_POP").FindChild("Img_Lock").gameObject.SetActive(false);
+            stage.FindChild("Pnl_POP").FindChild("Img_Lock").gameObject.SetActive(false);
         }
         else
         {
-            stage.transform.FindChild("Pnl_POP").FindChild("Img_Lock").gameObject.SetActive(true);
+            stage.FindChild("Pnl_POP").FindChild("Img_Lock").gameObject.SetActive(true);
         }
 
-        stage.transform.FindChild("Pnl_POP").FindChild("Txt_StageNum").GetComponent<Text>().text = "Stage " + touchStageString;        
-        stage.transform.FindChild("Pnl_POP").FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage" + (touchStageString));
+        stage.FindChild("Pnl_POP").FindChild("Txt_StageNum").GetComponent<Text>().text = "Stage " + touchStageString;        
+        stage.FindChild("Pnl_POP").FindChild("Img_Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("stage" + (touchStageString));
 
         // 스테이지 비석, 깃발 멈춤
         for (int i = 0; i <= playerStageClearNum; i++)
@@ -490,12 +490,12 @@ public class GameEngine : MonoBehaviour {
 
     public void ShowPopup() // Stage에서 눌렀을 때 스테이지, 하트 1개 와 플레이 버튼 로딩 전까지 팝업
     {
-        stage.transform.FindChild("Pnl_POP").gameObject.SetActive(true);
+        stage.FindChild("Pnl_POP").gameObject.SetActive(true);
     }
 
     public void ClosePopup()
     {
-        stage.transform.FindChild("Pnl_POP").gameObject.SetActive(false);
+        stage.FindChild("Pnl_POP").gameObject.SetActive(false);
     }
 
     public void SettingsPopup() // stage 에서 톱니바퀴 버튼 눌러 나오는 팝업 - 로스트, 대쉬 세팅

@@ -56,7 +56,7 @@ public class InGameUICtrl : MonoBehaviour {
 		pnlPuase = tr.FindChild("Result").FindChild("Pnl_Puase").gameObject;
 		pnlSetting = tr.FindChild("Result").FindChild("Pnl_Settings").gameObject;
 		pnlQuit = tr.FindChild ("Pnl_QUIT").gameObject;
-		stagePopup = tr.FindChild("Pnl_POP").transform;
+		stagePopup = tr.FindChild("Pnl_POP");
 
         uiAudio = gameObject.GetComponent<AudioSource>();
 		// Resets timeScale to 1 and hides the result panels, so a scene entered from a paused
