@@ -30,9 +30,9 @@ public class GameEngine : MonoBehaviour {
     private float tellme;
     private float why;
     private Vector2 freestyle;
-    private float timeSaved = float.MaxValue;
-    private float timeSaved2 = float.MaxValue;
-    private float timeSaved3 = float.MaxValue;
+    private float titleRevealTime = float.MaxValue;
+    private float titleAnimTime = float.MaxValue;
+    private float eyeMaskOffTime = float.MaxValue;
     private bool isFirst = true; // 게임시작 할 때 최초 1번만 실행되게 한다
 
     // Pnl_Intro
@@ -167,9 +167,9 @@ public class GameEngine : MonoBehaviour {
         cameraAudio = transform.FindChild("Main Camera").GetComponent<AudioSource>();
 
         // A launch that Awake sent straight to TITLE reveals the title at once.
-        timeSaved = state == State.TITLE ? Time.time : float.MaxValue;
-        timeSaved2 = float.MaxValue;
-        timeSaved3 = float.MaxValue;
+        titleRevealTime = state == State.TITLE ? Time.time : float.MaxValue;
+        titleAnimTime = float.MaxValue;
+        eyeMaskOffTime = float.MaxValue;
 		isFirst = true; // 타이틀에서 게임이 시작할 때마다 초기화 한다
         //Pnl_Intro
         eyeMask.CrossFadeAlpha(1f, 0.1f, true);
@@ -274,10 +274,10 @@ public class GameEngine : MonoBehaviour {
                 break;
 
             case State.TITLE:
-                // timeSaved is set by TitleStep to 1.5s after the intro fade, so the title reveal
-                // waits for that fade, or to now when the intro is skipped; isFirst keeps this
-                // block to a single pass.
-                if (isFirst && Time.time >= timeSaved)
+                // titleRevealTime is set by TitleStep to 1.5s after the intro fade, so the title
+                // reveal waits for that fade, or to now when the intro is skipped; isFirst keeps
+                // this block to a single pass.
+                if (isFirst && Time.time >= titleRevealTime)
                 {
                     bgmSource.Play();            
                     intro.gameObject.SetActive(false);
@@ -286,20 +286,20 @@ public class GameEngine : MonoBehaviour {
                     isFirst = false;
                     // Chains the title animation 1s after the eye mask starts fading; e.g. reveal
                     // at t=10.0 gives titleAnim at t=11.0 and mask removal at t=16.5.
-                    timeSaved2 = Time.time + 1f;
+                    titleAnimTime = Time.time + 1f;
 
                 }
-                if (Time.time >= timeSaved2)
+                if (Time.time >= titleAnimTime)
                 {
                     title.GetComponent<Animator>().SetBool("titleAnim", true);
                     // Resetting to MaxValue disarms this timer so the animation trigger fires only
                     // once.
-                    timeSaved2 = float.MaxValue;
-                    timeSaved3 = Time.time + 5.5f;
+                    titleAnimTime = float.MaxValue;
+                    eyeMaskOffTime = Time.time + 5.5f;
                 }
-                if (Time.time >= timeSaved3)
+                if (Time.time >= eyeMaskOffTime)
                 {
-                    timeSaved3 = float.MaxValue;
+                    eyeMaskOffTime = float.MaxValue;
                     eyeMask.gameObject.SetActive(false);
                 }
 
@@ -407,7 +407,7 @@ public class GameEngine : MonoBehaviour {
             japScriptBlur.CrossFadeAlpha(0f, 0.5f, true);
             subScript.CrossFadeAlpha(0f, 0.5f, true);
 
-            timeSaved = Time.time + 1.5f;
+            titleRevealTime = Time.time + 1.5f;
         }
     }
 
@@ -438,7 +438,7 @@ public class GameEngine : MonoBehaviour {
         // Jumping straight to TITLE skips TitleStep, so the title reveal is due at once.
         intro.gameObject.SetActive(false);
         state = State.TITLE;
-        timeSaved = Time.time;
+        titleRevealTime = Time.time;
     }
 
     public void DownMenuClose()  // Down 메뉴바에서 나갈 때
